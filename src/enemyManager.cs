@@ -37,8 +37,7 @@ public class enemyManager : MonoBehaviour
 
     void Update()
     {
-        
-
+        seePlayer();
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ public class followAI : MonoBehaviour
 
     void Start()
     {
-        
+        player = GameObject.FindGameObjectWithTag("Player").transform;
 
         agentEnemy = GetComponent<UnityEngine.AI.NavMeshAgent>();
         // Integer Range gives 6 to 10, so each enemy stops at its own distance.
@@ -39,7 +39,7 @@ public class followAI : MonoBehaviour
             enemyAnim.SetBool("shoot", false);
 
             // The agent resumes moving only when the player is out of the stop range.
-            if (!enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Death") || !enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Shooting"))
+            if (!enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Death") && !enemyAnim.GetCurrentAnimatorStateInfo(0).IsName("Shooting"))
             {
                 agentEnemy.isStopped = false;
             }

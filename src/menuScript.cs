@@ -71,6 +71,7 @@ public class menuScript : MonoBehaviour
 
     public void OnPlayDown()
     {
+        survivalSelected = false;
         gunCanvasMain.SetActive(true);
         levelSelection.SetActive(false);
         mainMenu.SetActive(false);
