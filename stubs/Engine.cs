@@ -214,6 +214,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The child of that name, active or not.
+        /// </summary>
+        public Transform Find(string name) => children.FirstOrDefault(child => child.name == name);
+
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.Self ? rotation * translation : translation;
