@@ -29,6 +29,11 @@ public abstract class Game
         Host.Frame();
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"expected {expected}, got {actual}");
+    }
+
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
     protected static string[] Heard() =>
