@@ -126,13 +126,14 @@ public class LevelTests : Game
         between.GetComponent<NavMeshAgent>().enabled = false;
         between.transform.position = new Vector3(4f, 0f, 15f);
         shooter.SendMessage("enemyFire");
+        shooter.SendMessage("enemyFire");
         Host.Run(1.5f);
-        Assert.Equal(90f, Player.GetComponent<playerHealth>().currentHealth);
+        Assert.Equal(80f, Player.GetComponent<playerHealth>().currentHealth);
 
         Named("wall").transform.position = new Vector3(2f, 0f, 7.5f);
         shooter.SendMessage("enemyFire");
         Host.Run(1.5f);
-        Assert.Equal(90f, Player.GetComponent<playerHealth>().currentHealth);
+        Assert.Equal(80f, Player.GetComponent<playerHealth>().currentHealth);
         Assert.Empty(GameObject.FindGameObjectsWithTag("enemy bullet"));
     }
 
