@@ -61,7 +61,7 @@ namespace UnityEngine
                     {
                         field.SetValue(copy, inCopy);
                     }
-                    else if (value is ICollection collection)
+                    else if (value is ICollection)
                     {
                         // Lists, arrays and dictionaries are copied, so the copy owns its own.
                         var own = value is Array array ? array.Clone() : Activator.CreateInstance(value.GetType(), value);
@@ -113,6 +113,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (activeSelf == value) return;
             activeSelf = value;
             Host.Wake();
         }
