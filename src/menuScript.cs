@@ -37,11 +37,11 @@ public class menuScript : MonoBehaviour
 
     private void unlockLevels()
     {
-        // This local hides the static currentLevel. An unset "unlockedLevel" reads as 0, so button
-        // 0 is always enabled. A stored 2 enables buttons 0, 1 and 2, and the stored value must be
-        // below levelButton.Length or the loop throws.
-        int currentLevel = PlayerPrefs.GetInt("unlockedLevel");
-        for (int i = 0; i < currentLevel + 1; i++)
+        // An unset "unlockedLevel" reads as 0, so button 0 is always enabled. A stored 2 enables
+        // buttons 0, 1 and 2, and the stored value must be below levelButton.Length or the loop
+        // throws.
+        int unlockedLevel = PlayerPrefs.GetInt("unlockedLevel");
+        for (int i = 0; i < unlockedLevel + 1; i++)
         {
             levelButton[i].interactable = true;
         }
