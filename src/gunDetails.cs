@@ -119,7 +119,6 @@ public class gunDetails : MonoBehaviour
 
         if (PlayerPrefs.GetFloat(firePref) != 0)
         {
-            fireRate = PlayerPrefs.GetFloat(firePref);
             // Rounded to one decimal, so a stored 0.37 becomes 0.4.
             fireRate = (float)System.Math.Round(PlayerPrefs.GetFloat(firePref), 1);
         }
